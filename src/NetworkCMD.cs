@@ -8,7 +8,7 @@ namespace PokerGameNEAProj
         public string Command;
         public string[] Args;
 
-        // A message is its words separated by spaces: the first is the command, the rest its arguments.
+        // A message is its words separated by white space: the first is the command, the rest its arguments.
         public NetworkCMD(string message)
         {
             string[] words = message.Split(new char[0], StringSplitOptions.RemoveEmptyEntries);
