@@ -27,15 +27,16 @@ namespace PokerGameNEAProj
             dbi = new DatabaseInteration();
         }
 
-        private void HostAwait_Load(object sender, EventArgs e)
+        private async void HostAwait_Load(object sender, EventArgs e)
         {
             int oginitial = players;
             tcpListener.Start();
-            // AcceptTcpClient blocks, so Load does not return and the form is not shown until
-            // every expected player has connected.
+            // Each accept is awaited, so the form is shown at once and the label counts down the
+            // players still awaited.
+            AwaitLBL.Text = "Awaiting " + players + " More Players";
             while (players > 0)
             {
-                tcpClient = tcpListener.AcceptTcpClient();
+                tcpClient = await tcpListener.AcceptTcpClientAsync();
                 socket = tcpClient.Client;
                 // oginitial - players counts up from 0, so the first client lands in slot 0 and
                 // the last in slot playersDue - 1.
@@ -44,7 +45,9 @@ namespace PokerGameNEAProj
                 // next player.
                 ThreadPool.QueueUserWorkItem(HandleClient, socket);
                 players -= 1;
+                AwaitLBL.Text = "Awaiting " + players + " More Players";
             }
+            tcpListener.Stop();
             this.Hide();
             this.Show();
         }

@@ -12,10 +12,12 @@ namespace PokerGameNEAProj.Tests
     // its Load waits for as many connections as the tests below make.
     public class HostFixture
     {
+        public volatile HostAwait Form;
+
         public HostFixture()
         {
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Users.db"));
-            Thread thread = new Thread(() => Application.Run(new HostAwait(3))) { IsBackground = true };
+            Thread thread = new Thread(() => Application.Run(Form = new HostAwait(4))) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
         }
@@ -27,7 +29,9 @@ namespace PokerGameNEAProj.Tests
     [Collection("Host")]
     public class HostAwaitTests
     {
-        public HostAwaitTests(HostFixture host) { }
+        HostFixture host;
+
+        public HostAwaitTests(HostFixture host) { this.host = host; }
 
         // The host may not be listening yet when the first test connects. A reply that never comes
         // fails the test instead of hanging it.
@@ -64,6 +68,26 @@ namespace PokerGameNEAProj.Tests
         {
             socket.Send(Encoding.ASCII.GetBytes(command));
             return Receive(socket);
+        }
+
+        // The label as the window's own thread reads it, or null where that thread does not answer.
+        string Label()
+        {
+            SpinWait.SpinUntil(() => host.Form != null && host.Form.IsHandleCreated, 5000);
+            IAsyncResult read = host.Form.BeginInvoke((Func<string>)(() => host.Form.Controls[0].Text));
+            return read.AsyncWaitHandle.WaitOne(5000) ? (string)host.Form.EndInvoke(read) : null;
+        }
+
+        [Fact]
+        public void WindowCountsDownThePlayersStillAwaited()
+        {
+            string awaited = Label();
+            Assert.Matches("^Awaiting [1-4] More Players$", awaited);
+            using (Socket socket = Join())
+            {
+                string next = "Awaiting " + (awaited[9] - '1') + " More Players";
+                Assert.True(SpinWait.SpinUntil(() => Label() == next, 5000), Label());
+            }
         }
 
         [Fact]
