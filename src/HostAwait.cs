@@ -65,95 +65,107 @@ namespace PokerGameNEAProj
             DataTable dt = new DataTable();
 
 
-            socket.Send(msg);
-            // The echo must come back into msg, the same-length array that was sent, so a reply
-            // longer than the stamp is cut off and the whole reply is compared against print.
-            socket.Receive(msg);
-            string recieved = Encoding.ASCII.GetString(msg);
-
-            if (print != recieved)
+            // A dropped connection or a failed database call ends this client's service, not the
+            // host, and the socket is closed however the service ends.
+            try
             {
-                socket.Close();
-                return;
-            }
+                socket.Send(msg);
+                // The echo must come back into msg, the same-length array that was sent, so a reply
+                // longer than the stamp is cut off; only the bytes read are compared against print.
+                int echoed = socket.Receive(msg);
+                string recieved = Encoding.ASCII.GetString(msg, 0, echoed);
 
-            while (socket.Connected)
-            {
+                if (print != recieved)
+                {
+                    socket.Close();
+                    return;
+                }
 
-                // A read of 0 bytes means the peer closed the connection, which ends this client's
-                // loop.
-                int count = socket.Receive(buffer);
-                if (count == 0)
+                while (socket.Connected)
                 {
-                    break;
-                }
-                // One Receive is taken as one whole command, so a command split across reads or
-                // two joined in one read is not parsed apart.
-                NetworkCMD cmd = new NetworkCMD(Encoding.ASCII.GetString(buffer, 0, count));
-                if (cmd.Command == null)
-                {
-                    continue;
-                }
-                switch (cmd.Command.ToUpper())
-                {
+
+                    // A read of 0 bytes means the peer closed the connection, which ends this client's
+                    // loop.
+                    int count = socket.Receive(buffer);
+                    if (count == 0)
+                    {
+                        break;
+                    }
+                    // One Receive is taken as one whole command, so a command split across reads or
+                    // two joined in one read is not parsed apart.
+                    NetworkCMD cmd = new NetworkCMD(Encoding.ASCII.GetString(buffer, 0, count));
+                    if (cmd.Command == null)
+                    {
+                        continue;
+                    }
+                    switch (cmd.Command.ToUpper())
+                    {
                     
 
-                    case "LOGIN":
-                        {
-                            //Username/Password check
-
-                            if (!HasArgs(cmd, 2))
+                        case "LOGIN":
                             {
-                                socket.Send(Encoding.ASCII.GetBytes("Invalid"));
+                                //Username/Password check
+
+                                if (!HasArgs(cmd, 2))
+                                {
+                                    socket.Send(Encoding.ASCII.GetBytes("Invalid"));
+                                    break;
+                                }
+
+                                string username = cmd.Args[0], password = Hashing.HashStr(cmd.Args[1]);
+                                dt = dbi.GetUserData(new string[] { "Password" }, username);
+
+                                if (dt.Rows.Count > 0 && dt.Rows[0]["Password"].ToString() == password)
+                                {
+                                    socket.Send(Encoding.ASCII.GetBytes("Valid"));
+                                }
+                                else
+                                {
+                                    socket.Send(Encoding.ASCII.GetBytes("Invalid"));
+                                }
+
                                 break;
                             }
-
-                            string username = cmd.Args[0], password = Hashing.HashStr(cmd.Args[1]);
-                            dt = dbi.GetUserData(new string[] { "Password" }, username);
-
-                            if (dt.Rows.Count > 0 && dt.Rows[0]["Password"].ToString() == password)
+                        case "REGISTER":
                             {
-                                socket.Send(Encoding.ASCII.GetBytes("Valid"));
-                            }
-                            else
-                            {
-                                socket.Send(Encoding.ASCII.GetBytes("Invalid"));
-                            }
+                                // Unlike LOGIN, a REGISTER with too few arguments gets no reply.
+                                if (!HasArgs(cmd, 3))
+                                {
+                                    break;
+                                }
 
-                            break;
-                        }
-                    case "REGISTER":
-                        {
-                            // Unlike LOGIN, a REGISTER with too few arguments gets no reply.
-                            if (!HasArgs(cmd, 3))
-                            {
+                                var cur_usernames = dbi.ReturnCol("Username", "USERTABLE");
+                                var cur_emails = dbi.ReturnCol("Email", "USERTABLE");
+
+                                // Args[0] is checked as the user name and Args[2] as the e-mail; an
+                                // exact-match Contains means case must match.
+                                if (cur_usernames.Contains(cmd.Args[0]))
+                                {
+                                    //username is taken
+                                    socket.Send(Encoding.ASCII.GetBytes("U"));
+                                }
+                                else if (cur_emails.Contains(cmd.Args[2]))
+                                {
+                                    //this email has already got a username
+                                    socket.Send(Encoding.ASCII.GetBytes("E"));
+                                }
+                                else
+                                {
+                                    dbi.RegisterUser(cmd.Args);
+                                    socket.Send(Encoding.ASCII.GetBytes("R"));
+                                }
+
                                 break;
                             }
-
-                            var cur_usernames = dbi.ReturnCol("Username", "USERTABLE");
-                            var cur_emails = dbi.ReturnCol("Email", "USERTABLE");
-
-                            // Args[0] is checked as the user name and Args[2] as the e-mail; an
-                            // exact-match Contains means case must match.
-                            if (cur_usernames.Contains(cmd.Args[0]))
-                            {
-                                //username is taken
-                                socket.Send(Encoding.ASCII.GetBytes("U"));
-                            }
-                            else if (cur_emails.Contains(cmd.Args[2]))
-                            {
-                                //this email has already got a username
-                                socket.Send(Encoding.ASCII.GetBytes("E"));
-                            }
-                            else
-                            {
-                                dbi.RegisterUser(cmd.Args);
-                                socket.Send(Encoding.ASCII.GetBytes("R"));
-                            }
-
-                            break;
-                        }
+                    }
                 }
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                socket.Close();
             }
         }
 
