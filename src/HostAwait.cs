@@ -29,7 +29,7 @@ namespace PokerGameNEAProj
 
         private async void HostAwait_Load(object sender, EventArgs e)
         {
-            int oginitial = players;
+            int playersDue = players;
             tcpListener.Start();
             // Each accept is awaited, so the form is shown at once and the label counts down the
             // players still awaited.
@@ -38,9 +38,9 @@ namespace PokerGameNEAProj
             {
                 tcpClient = await tcpListener.AcceptTcpClientAsync();
                 socket = tcpClient.Client;
-                // oginitial - players counts up from 0, so the first client lands in slot 0 and
+                // playersDue - players counts up from 0, so the first client lands in slot 0 and
                 // the last in slot playersDue - 1.
-                AllSockets[oginitial - players] = socket;
+                AllSockets[playersDue - players] = socket;
                 // Each client is served on a pool thread so the accept loop can go on taking the
                 // next player.
                 ThreadPool.QueueUserWorkItem(HandleClient, socket);
