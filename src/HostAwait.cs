@@ -58,8 +58,8 @@ namespace PokerGameNEAProj
 
             // The handshake stamp is the millisecond part of the clock, 0 to 999, so it is one to
             // three ASCII digits, e.g. "7" or "482".
-            var print = DateTime.Now.Millisecond.ToString();
-            byte[] msg = Encoding.ASCII.GetBytes(print);
+            var stamp = DateTime.Now.Millisecond.ToString();
+            byte[] msg = Encoding.ASCII.GetBytes(stamp);
             byte[] buffer = new byte[1024];
 
             DataTable dt = new DataTable();
@@ -71,11 +71,11 @@ namespace PokerGameNEAProj
             {
                 socket.Send(msg);
                 // The echo must come back into msg, the same-length array that was sent, so a reply
-                // longer than the stamp is cut off; only the bytes read are compared against print.
+                // longer than the stamp is cut off; only the bytes read are compared against stamp.
                 int echoed = socket.Receive(msg);
                 string recieved = Encoding.ASCII.GetString(msg, 0, echoed);
 
-                if (print != recieved)
+                if (stamp != recieved)
                 {
                     socket.Close();
                     return;
