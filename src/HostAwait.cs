@@ -62,8 +62,6 @@ namespace PokerGameNEAProj
             byte[] msg = Encoding.ASCII.GetBytes(stamp);
             byte[] buffer = new byte[1024];
 
-            DataTable dt = new DataTable();
-
 
             // A dropped connection or a failed database call ends this client's service, not the
             // host, and the socket is closed however the service ends.
@@ -113,7 +111,7 @@ namespace PokerGameNEAProj
                                 }
 
                                 string username = cmd.Args[0], password = Hashing.HashStr(cmd.Args[1]);
-                                dt = dbi.GetUserData(new string[] { "Password" }, username);
+                                DataTable dt = dbi.GetUserData(new string[] { "Password" }, username);
 
                                 if (dt.Rows.Count > 0 && dt.Rows[0]["Password"].ToString() == password)
                                 {
