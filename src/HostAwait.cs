@@ -22,7 +22,7 @@ namespace PokerGameNEAProj
         {
             InitializeComponent();
             players = playersDue;
-            tcpListener = new TcpListener(System.Net.IPAddress.Any, 5768);
+            tcpListener = new TcpListener(IPAddress.Any, 5768);
             AllSockets = new Socket[playersDue];
             dbi = new DatabaseInteration();
         }
