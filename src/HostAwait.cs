@@ -75,7 +75,6 @@ namespace PokerGameNEAProj
 
                 if (stamp != recieved)
                 {
-                    socket.Close();
                     return;
                 }
 
